@@ -1,0 +1,119 @@
+using System;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+using Microsoft.VisualStudio.TestTools.UnitTesting.Web;
+using System.Web.Mvc;
+using TimeManager.Web.Controllers;
+using TimeManager.Domain.Entities;
+using TimeManager.Domain.Abstract;
+
+namespace TimeManager.Web.Tests.Controllers
+{
+    /// <summary>
+    ///This is a test class for TasksControllerTest and is intended
+    ///to contain all TasksControllerTest Unit Tests
+    ///</summary>
+    [TestClass()]
+    public class TasksControllerTest
+    {
+        /// <summary>
+        /// MSTest assigns the TestContext through this property before each test method runs.
+        /// </summary>
+        private TestContext testContextInstance;
+
+        /// <summary>
+        ///Gets or sets the test context which provides
+        ///information about and functionality for the current test run.
+        ///</summary>
+        public TestContext TestContext
+        {
+            get
+            {
+                return testContextInstance;
+            }
+            set
+            {
+                testContextInstance = value;
+            }
+        }
+
+        /// <summary>
+        ///A test for Create - Create the timesheet.
+        ///</summary>
+        [TestMethod()]
+        [HostType("ASP.NET")]
+        [AspNetDevelopmentServerHost("C:\\Users\\devuser\\Dropbox\\School\\COMP550\\Projects\\Individual\\TimeMgr\\TimeManager.Web", "/")]
+        [UrlToTest("http://localhost:1518/")]
+        public void CreateTest()
+        {
+            TasksController target = new TasksController();
+            Task task = null;
+            ActionResult expected = null;
+            ActionResult actual;
+            // Create receives a null task here, and the assertion below expects a null
+            // ActionResult back.
+            actual = target.Create(task);
+            Assert.AreEqual(expected, actual);
+            // Assert.Inconclusive throws, so even when the equality above holds, the run reports
+            // this test as inconclusive rather than passed.
+            Assert.Inconclusive("Verify the correctness of this test method.");
+        }
+
+        /// <summary>
+        /// Like CreateTest, this runs inside the ASP.NET development server host, but the URL under
+        /// test is the edit page for id 1.
+        /// </summary>
+        [TestMethod()]
+        [HostType("ASP.NET")]
+        [AspNetDevelopmentServerHost("C:\\Users\\devuser\\Dropbox\\School\\COMP550\\Projects\\Individual\\TimeMgr\\TimeManager.Web", "/")]
+        [UrlToTest("http://localhost:1518/Task/Edit/1")]
+        public void EditTest()
+        {
+            TasksController target = new TasksController();
+            // This task and the one below are built field by field with the same values, including
+            // their nested User and Project objects.
+            Task task = new Task
+            {
+                Description = "Task to test",
+                Duration = new TimeSpan(2, 0, 0),
+                TimeStart = new DateTime(2010, 5, 1),
+                UserId = 1,
+                User = new User
+                {
+                    UserId = 1,
+                    Name = "Joe Smith"
+                },
+                ProjectId = 1,
+                Project = new Project {
+                    ProjectId = 1,
+                    Name = "My Test Project",
+                    Category = new Category(),
+                    CategoryId = 1
+                }
+            };
+            Task task_expected = new Task
+            {
+                Description = "Task to test",
+                Duration = new TimeSpan(2, 0, 0),
+                TimeStart = new DateTime(2010, 5, 1),
+                UserId = 1,
+                User = new User
+                {
+                    UserId = 1,
+                    Name = "Joe Smith"
+                },
+                ProjectId = 1,
+                Project = new Project
+                {
+                    ProjectId = 1,
+                    Name = "My Test Project",
+                    Category = new Category(),
+                    CategoryId = 1
+                }
+            };
+            ViewResult actual = new ViewResult();
+
+            // This call throws, so the test ends as inconclusive whatever the lines above set up.
+            Assert.Inconclusive("Verify the correctness of this test method.");
+        }
+    }
+}
