@@ -1,10 +1,11 @@
 using System;
+using System.Linq;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using Microsoft.VisualStudio.TestTools.UnitTesting.Web;
 using System.Web.Mvc;
 using TimeManager.Web.Controllers;
 using TimeManager.Domain.Entities;
-using TimeManager.Domain.Abstract;
+using TimeManager.Web.Models;
 
 namespace TimeManager.Web.Tests.Controllers
 {
@@ -46,16 +47,22 @@ namespace TimeManager.Web.Tests.Controllers
         public void CreateTest()
         {
             TasksController target = new TasksController();
-            Task task = null;
-            ActionResult expected = null;
+            Task task = new Task
+            {
+                Description = "Task to create",
+                Duration = new TimeSpan(1, 30, 0),
+                TimeStart = new DateTime(2010, 5, 2, 9, 15, 0),
+                UserId = 2,
+                ProjectId = TestData.NewProject("Create test project", 2).ProjectId
+            };
             ActionResult actual;
-            // Create receives a null task here, and the assertion below expects a null
-            // ActionResult back.
             actual = target.Create(task);
-            Assert.AreEqual(expected, actual);
-            // Assert.Inconclusive throws, so even when the equality above holds, the run reports
-            // this test as inconclusive rather than passed.
-            Assert.Inconclusive("Verify the correctness of this test method.");
+            Assert.AreEqual("Index", ((RedirectToRouteResult)actual).RouteValues["action"]);
+            Task stored = new TaskRepository().All.Single(t => t.Description == "Task to create");
+            Assert.AreEqual(task.Duration, stored.Duration);
+            Assert.AreEqual(task.TimeStart, stored.TimeStart);
+            Assert.AreEqual(task.UserId, stored.UserId);
+            Assert.AreEqual(task.ProjectId, stored.ProjectId);
         }
 
         /// <summary>

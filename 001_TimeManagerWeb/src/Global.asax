@@ -1,0 +1,1 @@
+<%@ Application Inherits="TimeManager.Web.MvcApplication" Language="C#" %>

@@ -1,0 +1,29 @@
+using System;
+using System.IO;
+using System.Linq;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+using TimeManager.Domain.Entities;
+using TimeManager.Web.Controllers;
+using TimeManager.Web.Models;
+
+namespace TimeManager.Web.Tests.Controllers
+{
+    /// <summary>
+    /// Starts each run on a new test database (App.config names it) and stores what the tests need through the controllers.
+    /// </summary>
+    [TestClass]
+    public class TestData
+    {
+        [AssemblyInitialize]
+        public static void NewDatabase(TestContext context)
+        {
+            File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TimeManagerTests.db"));
+        }
+
+        public static Project NewProject(string name, int categoryId)
+        {
+            new ProjectsController().Create(new Project { Name = name, CategoryId = categoryId });
+            return new ProjectRepository().All.Single(p => p.Name == name);
+        }
+    }
+}
