@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web.Mvc;
@@ -41,8 +42,7 @@ namespace TimeManager.Web.Tests.Controllers
         public void DeleteTest()
         {
             Project project = TestData.NewProject("Project to delete", 1);
-            new TasksController().Create(new Task
-                { Description = "Task of a deleted project", UserId = 1, ProjectId = project.ProjectId });
+            TestData.NewTask("Task of a deleted project", 1, project.ProjectId, TimeSpan.FromHours(1));
             new ProjectsController().DeleteConfirmed(project.ProjectId);
             Assert.IsNull(new ProjectsController().Details(project.ProjectId).Model);
             Assert.IsFalse(new TaskRepository().All.Any(t => t.ProjectId == project.ProjectId));

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using Microsoft.VisualStudio.TestTools.UnitTesting.Web;
@@ -6,6 +7,7 @@ using System.Web.Mvc;
 using TimeManager.Web.Controllers;
 using TimeManager.Domain.Entities;
 using TimeManager.Web.Models;
+using TimeManager.Web.ViewModels;
 
 namespace TimeManager.Web.Tests.Controllers
 {
@@ -66,9 +68,8 @@ namespace TimeManager.Web.Tests.Controllers
         }
 
         /// <summary>
-        /// Like CreateTest, this runs inside the ASP.NET development server host, but the URL under
-        /// test is the edit page for id 1.
-        /// </summary>
+        ///A test for Edit - the edited task keeps its description and duration.
+        ///</summary>
         [TestMethod()]
         [HostType("ASP.NET")]
         [AspNetDevelopmentServerHost("C:\\Users\\devuser\\Dropbox\\School\\COMP550\\Projects\\Individual\\TimeMgr\\TimeManager.Web", "/")]
@@ -76,8 +77,6 @@ namespace TimeManager.Web.Tests.Controllers
         public void EditTest()
         {
             TasksController target = new TasksController();
-            // This task and the one below are built field by field with the same values, including
-            // their nested User and Project objects.
             Task task = new Task
             {
                 Description = "Task to test",
@@ -117,10 +116,60 @@ namespace TimeManager.Web.Tests.Controllers
                     CategoryId = 1
                 }
             };
-            ViewResult actual = new ViewResult();
+            int projectId = TestData.NewProject("My Test Project", 1).ProjectId;
+            task.ProjectId = task_expected.ProjectId = projectId;
+            task.TaskId = TestData.NewTask(task.Description, task.UserId, projectId, new TimeSpan(1, 0, 0)).TaskId;
+            target.Edit(new TaskViewModel
+            {
+                TaskId = task.TaskId,
+                Description = task.Description,
+                TimeStartDate = task.TimeStart.ToString("yyyy-MM-dd"),
+                TimeStartTime = task.TimeStart.ToString("HH:mm"),
+                Duration = task.Duration,
+                UserId = task.UserId,
+                ProjectId = task.ProjectId
+            });
+            ViewResult actual = target.Details(task.TaskId);
+            Task stored = (Task)actual.Model;
+            Assert.AreEqual(task_expected.Description, stored.Description);
+            Assert.AreEqual(task_expected.Duration, stored.Duration);
+            Assert.AreEqual(task_expected.TimeStart, stored.TimeStart);
+            Assert.AreEqual(task_expected.User.Name, stored.User.Name);
+            Assert.AreEqual(task_expected.Project.Name, stored.Project.Name);
+        }
 
-            // This call throws, so the test ends as inconclusive whatever the lines above set up.
-            Assert.Inconclusive("Verify the correctness of this test method.");
+        [TestMethod()]
+        public void IndexDetailsTest()
+        {
+            TasksController target = new TasksController();
+            Project project = TestData.NewProject("Listed tasks project", 1);
+            Task task = TestData.NewTask("Listed task", 3, project.ProjectId, new TimeSpan(0, 45, 0));
+            Task listed = ((IEnumerable<Task>)target.Index().Model).Single(t => t.TaskId == task.TaskId);
+            Assert.AreEqual("Sam Lee", listed.User.Name);
+            Assert.AreEqual("Listed tasks project", listed.Project.Name);
+            Assert.AreEqual("Listed task", ((Task)target.Details(task.TaskId).Model).Description);
+        }
+
+        [TestMethod()]
+        public void DeleteTest()
+        {
+            TasksController target = new TasksController();
+            Task task = TestData.NewTask("Task to delete", 1, TestData.NewProject("Deleted task project", 1).ProjectId,
+                new TimeSpan(1, 0, 0));
+            target.DeleteConfirmed(task.TaskId);
+            Assert.IsNull(target.Details(task.TaskId).Model);
+        }
+
+        [TestMethod()]
+        public void CreateInvalidTest()
+        {
+            TasksController target = new TasksController();
+            int count = new TaskRepository().All.Count();
+            target.ModelState.AddModelError("Description", "The Description field is required.");
+            ViewResult actual = (ViewResult)target.Create(new Task { UserId = 1, ProjectId = 1 });
+            Assert.AreEqual(count, new TaskRepository().All.Count());
+            Assert.AreEqual(3, ((IEnumerable<User>)actual.ViewBag.PossibleUsers).Count());
+            Assert.IsNotNull(actual.ViewBag.PossibleProjects);
         }
     }
 }

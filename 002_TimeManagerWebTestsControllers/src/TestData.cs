@@ -25,5 +25,12 @@ namespace TimeManager.Web.Tests.Controllers
             new ProjectsController().Create(new Project { Name = name, CategoryId = categoryId });
             return new ProjectRepository().All.Single(p => p.Name == name);
         }
+
+        public static Task NewTask(string description, int userId, int projectId, TimeSpan duration)
+        {
+            new TasksController().Create(
+                new Task { Description = description, UserId = userId, ProjectId = projectId, Duration = duration });
+            return new TaskRepository().All.Single(t => t.Description == description);
+        }
     }
 }

@@ -88,6 +88,8 @@ namespace TimeManager.Web.Controllers
             {
                 var task = new Task();
                 task.TaskId = t.TaskId;
+                task.Description = t.Description;
+                task.Duration = t.Duration;
                 task.UserId = t.UserId;
                 task.ProjectId = t.ProjectId;
                 task.TimeStart = DateTime.Parse(t.TimeStartDate + " " + t.TimeStartTime);
