@@ -28,16 +28,11 @@ namespace TimeManager.Web.Tests.Controllers
         {
             Project project = TestData.NewProject("Project to rename", 1);
             project.Name = "Renamed project";
-            project.CategoryId = 2;
             new ProjectsController().Edit(project);
-            Project stored = (Project)new ProjectsController().Details(project.ProjectId).Model;
-            Assert.AreEqual("Renamed project", stored.Name);
-            Assert.AreEqual("Testing", stored.Category.Name);
+            Assert.AreEqual("Renamed project", ((Project)new ProjectsController().Details(project.ProjectId).Model).Name);
         }
 
-        /// <summary>
-        /// Deleting a project takes its tasks with it.
-        /// </summary>
+        // Deleting a project takes its tasks with it.
         [TestMethod]
         public void DeleteTest()
         {

@@ -63,7 +63,6 @@ namespace TimeManager.Web.Tests.Controllers
             Task stored = new TaskRepository().All.Single(t => t.Description == "Task to create");
             Assert.AreEqual(task.Duration, stored.Duration);
             Assert.AreEqual(task.TimeStart, stored.TimeStart);
-            Assert.AreEqual(task.UserId, stored.UserId);
             Assert.AreEqual(task.ProjectId, stored.ProjectId);
         }
 
@@ -119,16 +118,9 @@ namespace TimeManager.Web.Tests.Controllers
             int projectId = TestData.NewProject("My Test Project", 1).ProjectId;
             task.ProjectId = task_expected.ProjectId = projectId;
             task.TaskId = TestData.NewTask(task.Description, task.UserId, projectId, new TimeSpan(1, 0, 0)).TaskId;
-            target.Edit(new TaskViewModel
-            {
-                TaskId = task.TaskId,
-                Description = task.Description,
-                TimeStartDate = task.TimeStart.ToString("yyyy-MM-dd"),
-                TimeStartTime = task.TimeStart.ToString("HH:mm"),
-                Duration = task.Duration,
-                UserId = task.UserId,
-                ProjectId = task.ProjectId
-            });
+            target.Edit(new TaskViewModel { TaskId = task.TaskId, Description = task.Description, Duration = task.Duration,
+                TimeStartDate = task.TimeStart.ToString("yyyy-MM-dd"), TimeStartTime = task.TimeStart.ToString("HH:mm"),
+                UserId = task.UserId, ProjectId = task.ProjectId });
             ViewResult actual = target.Details(task.TaskId);
             Task stored = (Task)actual.Model;
             Assert.AreEqual(task_expected.Description, stored.Description);

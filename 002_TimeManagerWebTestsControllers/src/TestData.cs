@@ -8,9 +8,6 @@ using TimeManager.Web.Models;
 
 namespace TimeManager.Web.Tests.Controllers
 {
-    /// <summary>
-    /// Starts each run on a new test database (App.config names it) and stores what the tests need through the controllers.
-    /// </summary>
     [TestClass]
     public class TestData
     {

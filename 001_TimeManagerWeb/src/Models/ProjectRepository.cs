@@ -36,7 +36,7 @@ namespace TimeManager.Web.Models
         public void InsertOrUpdate(Project project)
         {
             Change(project.ProjectId == 0
-                ? "INSERT INTO Projects (Name, CategoryId) VALUES (@p0, @p1)"
+                ? "INSERT INTO Projects VALUES (NULL, @p0, @p1)"
                 : "UPDATE Projects SET Name = @p0, CategoryId = @p1 WHERE ProjectId = @p2",
                 project.Name, project.CategoryId, project.ProjectId);
         }

@@ -42,7 +42,7 @@ namespace TimeManager.Web.Models
         public void InsertOrUpdate(Task task)
         {
             Change(task.TaskId == 0
-                ? "INSERT INTO Tasks (Description, TimeStart, Duration, UserId, ProjectId) VALUES (@p0, @p1, @p2, @p3, @p4)"
+                ? "INSERT INTO Tasks VALUES (NULL, @p0, @p1, @p2, @p3, @p4)"
                 : "UPDATE Tasks SET Description = @p0, TimeStart = @p1, Duration = @p2, UserId = @p3, ProjectId = @p4 WHERE TaskId = @p5",
                 task.Description, task.TimeStart, task.Duration.Ticks, task.UserId, task.ProjectId, task.TaskId);
         }
