@@ -20,6 +20,8 @@ Duration INTEGER NOT NULL, UserId INTEGER NOT NULL REFERENCES Users, ProjectId I
 INSERT OR IGNORE INTO Categories VALUES (1, 'Development'), (2, 'Testing'), (3, 'Documentation');
 INSERT OR IGNORE INTO Users VALUES (1, 'Joe Smith'), (2, 'Jane Doe'), (3, 'Sam Lee');";
 
+        private static bool created;
+
         private readonly List<Tuple<string, object[]>> changes = new List<Tuple<string, object[]>>();
 
         public void Save()
@@ -58,7 +60,8 @@ INSERT OR IGNORE INTO Users VALUES (1, 'Joe Smith'), (2, 'Jane Doe'), (3, 'Sam L
         {
             var connection = new SqliteConnection(ConfigurationManager.ConnectionStrings["TimeManager"].ConnectionString);
             connection.Open();
-            Command(connection, Schema).ExecuteNonQuery();
+            Command(connection, created ? "PRAGMA foreign_keys = ON" : Schema).ExecuteNonQuery();
+            created = true;
             return connection;
         }
 
