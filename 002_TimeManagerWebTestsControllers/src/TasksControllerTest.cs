@@ -121,6 +121,7 @@ namespace TimeManager.Web.Tests.Controllers
             target.Edit(new TaskViewModel { TaskId = task.TaskId, Description = task.Description, Duration = task.Duration,
                 TimeStartDate = task.TimeStart.ToString("yyyy-MM-dd"), TimeStartTime = task.TimeStart.ToString("HH:mm"),
                 UserId = task.UserId, ProjectId = task.ProjectId });
+            Assert.IsInstanceOfType(target.Edit(new TaskViewModel { TimeStartDate = "2010-05-32" }), typeof(ViewResult));
             ViewResult actual = target.Details(task.TaskId);
             Task stored = (Task)actual.Model;
             Assert.AreEqual(task_expected.Description, stored.Description);

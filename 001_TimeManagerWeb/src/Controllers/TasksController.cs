@@ -84,6 +84,12 @@ namespace TimeManager.Web.Controllers
         [HttpPost]
         public ActionResult Edit(TaskViewModel t)
         {
+            DateTime timeStart;
+            if (!DateTime.TryParse(t.TimeStartDate + " " + t.TimeStartTime, out timeStart))
+            {
+                ModelState.AddModelError("TimeStartDate", "The start date or time is not valid.");
+            }
+
             if (ModelState.IsValid)
             {
                 var task = new Task();
@@ -92,7 +98,7 @@ namespace TimeManager.Web.Controllers
                 task.Duration = t.Duration;
                 task.UserId = t.UserId;
                 task.ProjectId = t.ProjectId;
-                task.TimeStart = DateTime.Parse(t.TimeStartDate + " " + t.TimeStartTime);
+                task.TimeStart = timeStart;
 
                 taskRepository.InsertOrUpdate(task);
                 taskRepository.Save();
