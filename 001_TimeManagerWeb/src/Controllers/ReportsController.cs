@@ -67,15 +67,13 @@ namespace TimeManager.Web.Controllers
                 {
                     userHours += task.Duration.TotalHours;
                 }
-                var keyValPair = new KeyValuePair<string, double>(user.Name, userHours);
-
-                data.Add(keyValPair);
+                data.Add(new KeyValuePair<string, double>(user.Name, userHours));
             }
 
             ViewBag.ChartType = SeriesChartType.Pie.ToString();
             chartModel.Title = "User Totals";
-            chartModel.XValue = data.ToList().Select(p => p.Key).ToArray();
-            chartModel.YValues = data.ToList().Select(p => p.Value).ToArray();
+            chartModel.XValue = data.Select(p => p.Key).ToArray();
+            chartModel.YValues = data.Select(p => p.Value).ToArray();
 
             return View("Chart", chartModel);
         }
@@ -112,15 +110,13 @@ namespace TimeManager.Web.Controllers
                 {
                     projHours += task.Duration.TotalHours;
                 }
-                var keyValPair = new KeyValuePair<string, double>(proj.Name, projHours);
-
-                data.Add(keyValPair);
+                data.Add(new KeyValuePair<string, double>(proj.Name, projHours));
             }
 
             ViewBag.ChartType = SeriesChartType.Bar.ToString();
             chartModel.Title = "Project Totals";
-            chartModel.XValue = data.ToList().Select(p => p.Key).ToArray();
-            chartModel.YValues = data.ToList().Select(p => p.Value).ToArray();
+            chartModel.XValue = data.Select(p => p.Key).ToArray();
+            chartModel.YValues = data.Select(p => p.Value).ToArray();
 
             return View("Chart", chartModel);
         }

@@ -1,5 +1,3 @@
-using System.Web;
-
 namespace TimeManager.Web.ViewModels
 {
     public class ChartViewModel
