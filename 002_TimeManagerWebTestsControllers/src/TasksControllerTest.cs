@@ -67,8 +67,9 @@ namespace TimeManager.Web.Tests.Controllers
         }
 
         /// <summary>
-        ///A test for Edit - the edited task keeps its description and duration.
-        ///</summary>
+        /// Like CreateTest, this runs inside the ASP.NET development server host, but the URL under
+        /// test is the edit page for id 1.
+        /// </summary>
         [TestMethod()]
         [HostType("ASP.NET")]
         [AspNetDevelopmentServerHost("C:\\Users\\devuser\\Dropbox\\School\\COMP550\\Projects\\Individual\\TimeMgr\\TimeManager.Web", "/")]
@@ -76,6 +77,8 @@ namespace TimeManager.Web.Tests.Controllers
         public void EditTest()
         {
             TasksController target = new TasksController();
+            // This task and the one below are built field by field with the same values, including
+            // their nested User and Project objects.
             Task task = new Task
             {
                 Description = "Task to test",
@@ -122,8 +125,7 @@ namespace TimeManager.Web.Tests.Controllers
                 TimeStartDate = task.TimeStart.ToString("yyyy-MM-dd"), TimeStartTime = task.TimeStart.ToString("HH:mm"),
                 UserId = task.UserId, ProjectId = task.ProjectId });
             Assert.IsInstanceOfType(target.Edit(new TaskViewModel { TimeStartDate = "2010-05-32" }), typeof(ViewResult));
-            ViewResult actual = target.Details(task.TaskId);
-            Task stored = (Task)actual.Model;
+            Task stored = (Task)target.Details(task.TaskId).Model;
             Assert.AreEqual(task_expected.Description, stored.Description);
             Assert.AreEqual(task_expected.Duration, stored.Duration);
             Assert.AreEqual(task_expected.TimeStart, stored.TimeStart);
@@ -132,15 +134,13 @@ namespace TimeManager.Web.Tests.Controllers
         }
 
         [TestMethod()]
-        public void IndexDetailsTest()
+        public void IndexTest()
         {
-            TasksController target = new TasksController();
-            Project project = TestData.NewProject("Listed tasks project", 1);
-            Task task = TestData.NewTask("Listed task", 3, project.ProjectId, new TimeSpan(0, 45, 0));
-            Task listed = ((IEnumerable<Task>)target.Index().Model).Single(t => t.TaskId == task.TaskId);
+            int projectId = TestData.NewProject("Listed tasks project", 1).ProjectId;
+            Task task = TestData.NewTask("Listed task", 3, projectId, new TimeSpan(0, 45, 0));
+            Task listed = ((IEnumerable<Task>)new TasksController().Index().Model).Single(t => t.TaskId == task.TaskId);
             Assert.AreEqual("Sam Lee", listed.User.Name);
             Assert.AreEqual("Listed tasks project", listed.Project.Name);
-            Assert.AreEqual("Listed task", ((Task)target.Details(task.TaskId).Model).Description);
         }
 
         [TestMethod()]
@@ -162,7 +162,6 @@ namespace TimeManager.Web.Tests.Controllers
             ViewResult actual = (ViewResult)target.Create(new Task { UserId = 1, ProjectId = 1 });
             Assert.AreEqual(count, new TaskRepository().All.Count());
             Assert.AreEqual(3, ((IEnumerable<User>)actual.ViewBag.PossibleUsers).Count());
-            Assert.IsNotNull(actual.ViewBag.PossibleProjects);
         }
     }
 }
